@@ -1,0 +1,8 @@
+namespace PbdLite
+{
+    public class LogInResult
+    {
+        public string DescrReturn;
+        public int Return;
+    }
+}
