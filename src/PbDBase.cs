@@ -84,7 +84,7 @@ namespace PbdLite
             string result = "";
             using (var wc = new MyWebClient())
             {
-                Stream stram = wc.OpenRead(Uri);
+                using (Stream stram = wc.OpenRead(Uri))
                 if (stram != null)
                 {
                     // Encoding.Default is the system ANSI code page. The result is "" when no
@@ -144,7 +144,7 @@ namespace PbdLite
                     }
                 }
             }
-            return Encoding.UTF8.GetString(encrypted);
+            return Convert.ToBase64String(encrypted);
         }
         public static string CreateMD5(string input)
         {

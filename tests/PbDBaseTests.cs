@@ -54,9 +54,9 @@ namespace PbdLite.Tests
             string key = "0123456789abcdef", iv = "fedcba9876543210";
             using (Aes aes = Aes.Create())
             {
-                byte[] plain = Encoding.UTF8.GetBytes("{\"a\":1}");
-                byte[] expected = aes.CreateEncryptor(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(iv)).TransformFinalBlock(plain, 0, plain.Length);
-                Assert.Equal(Encoding.UTF8.GetString(expected), PbDBase.AesEncrypt("{\"a\":1}", key, iv));
+                byte[] encrypted = Convert.FromBase64String(PbDBase.AesEncrypt("{\"a\":1}", key, iv));
+                byte[] plain = aes.CreateDecryptor(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(iv)).TransformFinalBlock(encrypted, 0, encrypted.Length);
+                Assert.Equal("{\"a\":1}", Encoding.UTF8.GetString(plain));
             }
             Assert.ThrowsAny<CryptographicException>(() => PbDBase.AesEncrypt("x", "short", iv));
         }
