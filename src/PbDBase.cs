@@ -84,14 +84,13 @@ namespace PbdLite
             string result = "";
             using (var wc = new MyWebClient())
             {
-                using (Stream stram = wc.OpenRead(Uri))
-                if (stram != null)
+                using (Stream stream = wc.OpenRead(Uri))
+                if (stream != null)
                 {
                     // Encoding.Default is the system ANSI code page. The result is "" when no
                     // stream comes back, and is trimmed otherwise.
-                    StreamReader sr = new StreamReader(stram, Encoding.Default);
-                    string testo = sr.ReadToEnd();
-                    result = testo.Trim();
+                    StreamReader sr = new StreamReader(stream, Encoding.Default);
+                    result = sr.ReadToEnd().Trim();
                 }
             }
             return result;

@@ -137,8 +137,7 @@ namespace PbdLite
                         // Separator escapes are restored first. Substring(7) then drops the
                         // 7-character "!CrPwd!" prefix.
                         string pwd = PbDBase.NormalizzaSeparatori(password);
-                        bool ret = Globals.TestFiscoWin("", pwd.Substring(7));
-                        return ret;
+                        return Globals.TestFiscoWin("", pwd.Substring(7));
                     }
                 }
                 return false;
